@@ -34,8 +34,8 @@ public class GridTests
             }
         };
         timer.Start();
-        call();
-        timer.Stop();
+        try { call(); }
+        finally { timer.Stop(); }
         return seen;
     }
 
