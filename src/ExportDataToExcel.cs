@@ -50,20 +50,21 @@ namespace MemorandumBook
                         IRow dataRow1 = sheet.CreateRow(j + 1);
                         for (int i = 0; i < columns.Count; i++)  //添加每一行添加单元格
                         {
-                            // Null cells are written back into the grid as empty strings before
-                            // export, so the displayed data changes.
-                            if (dgv.Rows[j].Cells[columns[i].Name].Value == null)
+                            // Null cells are exported as empty strings; the grid itself is left as it is.
+                            object value = dgv.Rows[j].Cells[columns[i].Name].Value;
+                            if (value == null)
                             {
-                                dgv.Rows[j].Cells[columns[i].Name].Value = "";
+                                value = "";
                             }
-                            dataRow1.CreateCell(i).SetCellValue(dgv.Rows[j].Cells[columns[i].Name].Value.ToString());
+                            dataRow1.CreateCell(i).SetCellValue(value.ToString());
                         }
 
                     }
                     // Creating the file overwrites any existing file of that name.
-                    FileStream File1 = System.IO.File.Create(saveFileDialog1.FileName.ToString());  //创建xls文件，如果已存在则覆盖
+                    FileStream File1 = null;
                     try
                     {
+                        File1 = System.IO.File.Create(saveFileDialog1.FileName.ToString());  //创建xls文件，如果已存在则覆盖
                         book.Write(File1);//向打开的这个xls文件中写入工作簿并保存。
                         File1.Seek(0, SeekOrigin.Begin);
                         MessageBox.Show("导出成功");

@@ -98,7 +98,7 @@ public class GridTests
         var grid = Grid(new object[] { "2026-12-01", "买菜" }, new object[] { "2026-12-02", null });
         var dialog = new SaveFileDialog { FileName = NewPath() };
         Assert.Equal(new[] { "dialog", "导出成功" }, Answer(() => ExportDataToExcel.ExportToExcel(grid, dialog), true));
-        Assert.Equal("", grid.Rows[1].Cells["Note"].Value);
+        Assert.Null(grid.Rows[1].Cells["Note"].Value);
         using (var file = File.OpenRead(dialog.FileName))
         {
             ISheet sheet = new HSSFWorkbook(file).GetSheetAt(0);
@@ -108,6 +108,8 @@ public class GridTests
                     Assert.Equal(expected[r][c], sheet.GetRow(r).GetCell(c).StringCellValue);
             Assert.Null(sheet.GetRow(3));
         }
+        dialog.FileName = "/proc/memo.xls"; // a folder nobody may write to
+        Assert.Equal(new[] { "dialog", "导出失败!" }, Answer(() => ExportDataToExcel.ExportToExcel(grid, dialog), true));
     }
 
     [Fact]
