@@ -64,7 +64,7 @@ namespace MemorandumBook
                     FileStream File1 = null;
                     try
                     {
-                        File1 = System.IO.File.Create(saveFileDialog1.FileName.ToString());  //创建xls文件，如果已存在则覆盖
+                        File1 = System.IO.File.Create(saveFileDialog1.FileName);  //创建xls文件，如果已存在则覆盖
                         book.Write(File1);//向打开的这个xls文件中写入工作簿并保存。
                         File1.Seek(0, SeekOrigin.Begin);
                         MessageBox.Show("导出成功");
