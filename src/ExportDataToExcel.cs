@@ -37,17 +37,17 @@ namespace MemorandumBook
                 {
                     HSSFWorkbook book = new HSSFWorkbook();//创建新Excel工作簿
                     ISheet sheet = book.CreateSheet("Sheet1");//创建新的一个表格
-                    IRow dataRow = sheet.CreateRow(0); //创建一个行
+                    IRow headerRow = sheet.CreateRow(0); //创建一个行
                     DataGridViewColumnCollection columns = dgv.Columns;  //获取表格的列集合
                     for (int i = 0; i < columns.Count; i++) //循环给第一行单元格添加表头
                     {
                         // Headers follow the Columns collection order, not the order the user may
                         // have dragged columns into.
-                        dataRow.CreateCell(i).SetCellValue(columns[i].HeaderText);
+                        headerRow.CreateCell(i).SetCellValue(columns[i].HeaderText);
                     }
                     for (int j = 0; j < dgv.Rows.Count; j++)  //添加其他行
                     {
-                        IRow dataRow1 = sheet.CreateRow(j + 1);
+                        IRow dataRow = sheet.CreateRow(j + 1);
                         for (int i = 0; i < columns.Count; i++)  //添加每一行添加单元格
                         {
                             // Null cells are exported as empty strings; the grid itself is left as it is.
@@ -56,17 +56,17 @@ namespace MemorandumBook
                             {
                                 value = "";
                             }
-                            dataRow1.CreateCell(i).SetCellValue(value.ToString());
+                            dataRow.CreateCell(i).SetCellValue(value.ToString());
                         }
 
                     }
                     // Creating the file overwrites any existing file of that name.
-                    FileStream File1 = null;
+                    FileStream file = null;
                     try
                     {
-                        File1 = System.IO.File.Create(saveFileDialog1.FileName);  //创建xls文件，如果已存在则覆盖
-                        book.Write(File1);//向打开的这个xls文件中写入工作簿并保存。
-                        File1.Seek(0, SeekOrigin.Begin);
+                        file = System.IO.File.Create(saveFileDialog1.FileName);  //创建xls文件，如果已存在则覆盖
+                        book.Write(file);//向打开的这个xls文件中写入工作簿并保存。
+                        file.Seek(0, SeekOrigin.Begin);
                         MessageBox.Show("导出成功");
                     }
                     catch
@@ -75,8 +75,8 @@ namespace MemorandumBook
                     }
                     finally
                     {
-                        if (File1 != null)
-                            File1.Close();
+                        if (file != null)
+                            file.Close();
                     }
                 }
             }
